@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 [module: DefaultCharSet( CharSet.Unicode )]
 
@@ -153,12 +154,12 @@ namespace HHDecodeApi.Net
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SetPrefix@@YAHPA_W@Z")]
 		public static extern bool HH_Decode_SetPrefix( string tcPrefix );
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_GetPrefix@@YAHPA_WPAK@Z")]
-		public static extern bool HH_Decode_GetPrefix( string tcPrefix , out uint dwSize );
+		public static extern bool HH_Decode_GetPrefix( StringBuilder tcPrefix , out uint dwSize );
 		
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SetSuffix@@YAHPA_W@Z")]
 		public static extern bool HH_Decode_SetSuffix( string tcSuffix );
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_GetSuffix@@YAHPA_WPAK@Z")]
-		public static extern bool HH_Decode_GetSuffix( string tcSuffix , out uint dwSize );
+		public static extern bool HH_Decode_GetSuffix( StringBuilder tcSuffix , out uint dwSize );
 		
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SetBeepEnable@@YAHH@Z")]
 		public static extern bool HH_Decode_SetBeepEnable( bool enable );
@@ -168,12 +169,12 @@ namespace HHDecodeApi.Net
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SetBeepSuccessFile@@YAHPA_W@Z")]
 		public static extern bool HH_Decode_SetBeepSuccessFile( string tcBeepSuccessFile );
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_GetBeepSuccessFile@@YAHPA_WPAK@Z")]
-		public static extern bool HH_Decode_GetBeepSuccessFile( string tcBeepSuccessFile , out uint dwSize );
+		public static extern bool HH_Decode_GetBeepSuccessFile( StringBuilder tcBeepSuccessFile , out uint dwSize );
 		
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SetBeepFailFile@@YAHPA_W@Z")]
 		public static extern bool HH_Decode_SetBeepFailFile( string tcBeepFailFile );
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_GetBeepFailFile@@YAHPA_WPAK@Z")]
-		public static extern bool HH_Decode_GetBeepFailFile( string tcBeepFailFile , out uint dwSize );
+		public static extern bool HH_Decode_GetBeepFailFile( StringBuilder tcBeepFailFile , out uint dwSize );
 
 		/// <summary>
 		/// symIndex is the SYM_TYPE position, counted from DCD_SYM_UPCA = 0; for example
@@ -185,7 +186,7 @@ namespace HHDecodeApi.Net
 		public static extern bool HH_Decode_SymGetEnable( uint symIndex , out bool enable );
 
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_SymGetName@@YAHKPA_W@Z")]
-		public static extern bool HH_Decode_SymGetName( uint symIndex , string pName );
+		public static extern bool HH_Decode_SymGetName( uint symIndex , StringBuilder pName );
 
 		[DllImport("HHDecodeApi.dll", EntryPoint = "?HH_Decode_Trigger@@YAHH@Z")]
 		public static extern bool HH_Decode_Trigger( bool start );

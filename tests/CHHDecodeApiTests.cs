@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text;
 using Xunit;
 using static HHDecodeApi.Net.CHHDecodeApi;
 
@@ -12,7 +13,7 @@ namespace HHDecodeApi.Net.Tests
 	public class CHHDecodeApiTests : IDisposable
 	{
 		const uint Code128 = (uint)SYM_TYPE.DCD_SYM_CODE128;
-		string buffer = new string( ' ' , 260 );
+		StringBuilder buffer = new StringBuilder( 260 );
 		uint size;
 		bool enable;
 
@@ -100,8 +101,8 @@ namespace HHDecodeApi.Net.Tests
 			HH_Decode_SetPrefix( "AB" );
 			HH_Decode_SetSuffix( "YZ" );
 			Assert.False( HH_Decode_SetPrefix( new string( 'x' , 260 ) ) );
-			Assert.Equal( "AB" , HH_Decode_GetPrefix( buffer , out size ) ? buffer.Substring( 0 , (int)size ) : null );
-			Assert.Equal( "YZ" , HH_Decode_GetSuffix( buffer , out size ) ? buffer.Substring( 0 , (int)size ) : null );
+			Assert.Equal( "AB" , HH_Decode_GetPrefix( buffer , out size ) ? buffer.ToString( 0 , (int)size ) : null );
+			Assert.Equal( "YZ" , HH_Decode_GetSuffix( buffer , out size ) ? buffer.ToString( 0 , (int)size ) : null );
 			Assert.Equal( "ABABC-123YZ" , Scan( Code128 + " ABC-123" ).Value.tcDecodeValueEx );
 		}
 
@@ -112,8 +113,8 @@ namespace HHDecodeApi.Net.Tests
 			Assert.True( HH_Decode_GetBeepEnable( out enable ) && !enable );
 			HH_Decode_SetBeepSuccessFile( "ok.wav" );
 			HH_Decode_SetBeepFailFile( "fail.wav" );
-			Assert.Equal( "ok.wav" , HH_Decode_GetBeepSuccessFile( buffer , out size ) ? buffer.Substring( 0 , (int)size ) : null );
-			Assert.Equal( "fail.wav" , HH_Decode_GetBeepFailFile( buffer , out size ) ? buffer.Substring( 0 , (int)size ) : null );
+			Assert.Equal( "ok.wav" , HH_Decode_GetBeepSuccessFile( buffer , out size ) ? buffer.ToString( 0 , (int)size ) : null );
+			Assert.Equal( "fail.wav" , HH_Decode_GetBeepFailFile( buffer , out size ) ? buffer.ToString( 0 , (int)size ) : null );
 		}
 
 		[Fact]
@@ -123,7 +124,7 @@ namespace HHDecodeApi.Net.Tests
 			Assert.True( HH_Decode_SymGetEnable( Code128 , out enable ) && !enable );
 			Assert.Null( Scan( Code128 + " ABC-123" ) );
 			Assert.True( HH_Decode_SymGetName( Code128 , buffer ) );
-			Assert.Equal( "Code 128" , buffer.Substring( 0 , buffer.IndexOf( '\0' ) ) );
+			Assert.Equal( "Code 128" , buffer.ToString() );
 			Assert.False( HH_Decode_SymGetName( 47 , buffer ) );
 		}
 	}
