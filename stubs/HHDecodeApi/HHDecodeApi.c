@@ -15,7 +15,7 @@ typedef uint16_t WCHAR;
 
 typedef struct
 {
-	WCHAR tcDecodeValue[ 260 ] , tcSymName[ 260 ] , tcSymId;
+	WCHAR tcDecodeValue[ MAX_STRING ] , tcSymName[ MAX_STRING ] , tcSymId;
 	uint32_t dwSymType , dwDecodeLength;
 	WCHAR tcDecodeValueEx[ 3900 ];
 	uint32_t dwDecodeTimeMillisecond;
@@ -136,8 +136,8 @@ int _HH_Decode_Trigger__YAHH_Z( int start )
 	size_t n = Append( last.tcDecodeValueEx , 0 , 3900 , prefix , NULL );
 	n = Append( last.tcDecodeValueEx , n , 3900 , NULL , line + data + ( line[ data ] == ' ' ) );
 	last.dwDecodeLength = Append( last.tcDecodeValueEx , n , 3900 , suffix , NULL );
-	Append( last.tcDecodeValue , 0 , 260 , last.tcDecodeValueEx , NULL );
-	Append( last.tcSymName , 0 , 260 , NULL , symNames[ index ] );
+	Append( last.tcDecodeValue , 0 , MAX_STRING , last.tcDecodeValueEx , NULL );
+	Append( last.tcSymName , 0 , MAX_STRING , NULL , symNames[ index ] );
 	last.tcSymId = 'A' + index;
 	last.dwSymType = index;
 	clock_gettime( CLOCK_MONOTONIC , &end );
